@@ -77,30 +77,6 @@ namespace ChineseCalendar
         }
 
         /// <summary>
-        /// 重写的主页是导航 function.Loading而且会转到页面当前日期。
-        /// </summary>
-        /// <param name="e"></param>
-        protected override void OnNavigatedTo(NavigationEventArgs e)
-        {
-            if (e.NavigationMode == NavigationMode.New)
-            {
-                base.NavigationService.Navigate(new Uri("/CurrentDate.xaml", UriKind.Relative));
-            }
-            base.OnNavigatedTo(e);
-        }
-
-        /// <summary>
-        /// 离开页面时将历史记录清除。
-        /// </summary>
-        /// <param name="e"></param>
-        protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
-        {
-            base.OnNavigatedFrom(e);
-            Action action = () => this.NavigationService.RemoveBackEntry();
-            base.Dispatcher.BeginInvoke(action);
-        }
-
-        /// <summary>
         /// 加载农历信息。
         /// </summary>
         private void loadC()
@@ -152,6 +128,7 @@ namespace ChineseCalendar
             }
             catch { }
             calendar = new EcanChineseCalendar(date);
+            loadC();
         }
     }
 }

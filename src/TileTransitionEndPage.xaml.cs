@@ -149,6 +149,7 @@ namespace MetroPageTransitions
         /// <param name="e"></param>
         private void ApplicationBarIconButton_Click_2(object sender, EventArgs e)
         {
+            NavigationService.Navigate(new Uri("/ShowDate.xaml", UriKind.Relative));
         }
 
         private void datePicker1_ValueChanged(object sender, DateTimeValueChangedEventArgs e)
