@@ -1,6 +1,5 @@
 // 替身：控制台“手机”。像手机一样启动八卦农历，每行读入一个操作，并显示操作后的屏幕。
 using System;
-using System.Collections;
 using System.Globalization;
 using System.IO;
 using System.Linq;
