@@ -29,7 +29,7 @@ namespace PhoneHost
         {
             var app = new App();
             app.UnhandledException += (s, e) => output.WriteLine("未处理的异常：" + e.ExceptionObject.Message);
-            XElement manifest = XDocument.Load(typeof(App).Assembly.GetManifestResourceStream("Properties/WMAppManifest.xml")).Root;
+            XElement manifest = System.Windows.Application.Xaml(typeof(App).Assembly, "Properties/WMAppManifest.xml");
             string start = (string)manifest.Descendants().First(e => e.Name.LocalName == "DefaultTask").Attribute("NavigationPage");
             bool open = app.Deliver(() =>
             {
