@@ -11,7 +11,7 @@ namespace MetroPageTransitions
         internal ListBox ListBox1;
 
         /// <summary>
-        /// 由 CurrentDate.xaml 生成：加载 XAML，填入命名的元素。
+        /// 由 CurrentDate.xaml 生成：加载 XAML；LoadComponent 按 x:Name 填入上面的字段。
         /// </summary>
         public void InitializeComponent()
         {

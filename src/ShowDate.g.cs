@@ -13,7 +13,7 @@ namespace ChineseCalendar
         internal TextBlock txtShiCheng, txtBaZi, txtJieQi, txtJIeRi, txtJinRiJieQi, txtJieQi2;
 
         /// <summary>
-        /// 由 ShowDate.xaml 生成：加载 XAML，填入命名的元素。
+        /// 由 ShowDate.xaml 生成：加载 XAML；LoadComponent 按 x:Name 填入上面的字段。
         /// </summary>
         public void InitializeComponent()
         {
