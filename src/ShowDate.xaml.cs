@@ -25,7 +25,7 @@ namespace ChineseCalendar
         }
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
         {
-            loadC();
+            loadCalendar();
         }
         private void datePicker1_ValueChanged(object sender, DateTimeValueChangedEventArgs e)
         {
@@ -40,7 +40,7 @@ namespace ChineseCalendar
             datePicker1.Value = DateTime.Now;
             timePicker1.Value = DateTime.Now;
             calendar = new EcanChineseCalendar(DateTime.Now);
-            loadC();
+            loadCalendar();
         }
 
         /// <summary>
@@ -66,20 +66,20 @@ namespace ChineseCalendar
         {
             calendar = calendar.NextDay();
             datePicker1.Value = calendar.Date;
-            loadC();
+            loadCalendar();
         }
 
         private void roundButton2_Click(object sender, RoutedEventArgs e)
         {
             calendar = calendar.PervDay();
             datePicker1.Value = calendar.Date;
-            loadC();
+            loadCalendar();
         }
 
         /// <summary>
         /// 加载农历信息。
         /// </summary>
-        private void loadC()
+        private void loadCalendar()
         {
             txtGLquan.Text = calendar.DateString; //国历年月份日
             txtRI.Text = calendar.Date.Day.ToString().PadLeft(2, ' '); //国历日
@@ -128,7 +128,7 @@ namespace ChineseCalendar
             }
             catch { }
             calendar = new EcanChineseCalendar(date);
-            loadC();
+            loadCalendar();
         }
     }
 }

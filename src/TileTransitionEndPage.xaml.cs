@@ -60,7 +60,7 @@ namespace MetroPageTransitions
             MessagePrompt prompt = new MessagePrompt()
             {
                 Title = calendar.DateString + "  " + calendar.WeekDayStr,
-                Message = loadC(calendar),
+                Message = loadCalendar(calendar),
             };
             prompt.Show();
         }
@@ -69,7 +69,7 @@ namespace MetroPageTransitions
         /// 加载农历信息。
         /// </summary>
         /// <param name="calendar"></param>
-        private string loadC(EcanChineseCalendar calendar)
+        private string loadCalendar(EcanChineseCalendar calendar)
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("农历：" + calendar.GanZhiYearString + calendar.ChineseMonthString + calendar.ChineseDayString);//农历年月日
