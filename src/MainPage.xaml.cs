@@ -41,8 +41,7 @@ namespace ChineseCalendar
         protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
         {
             base.OnNavigatedFrom(e);
-            Action action = () => this.NavigationService.RemoveBackEntry();
-            base.Dispatcher.BeginInvoke(action);
+            base.Dispatcher.BeginInvoke(() => this.NavigationService.RemoveBackEntry());
         }
 
         private void reloadDate()
