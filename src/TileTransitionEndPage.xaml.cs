@@ -30,8 +30,6 @@ namespace MetroPageTransitions
 
         private void loadDate(int year, int month, int selectedDay)
         {
-            DateTime date = new DateTime(year, month, selectedDay);
-            new ChineseCalendar.EcanChineseCalendar(date);
             List<ToDoItem> todoItems = new List<ToDoItem>();
             int Days = DateTime.DaysInMonth(year, month);
             for (var Day = 1; Day <= Days; Day++)
