@@ -57,7 +57,8 @@ namespace ChineseCalendar.Tests
         [Fact]
         public void About_OpensUntilBack()
         {
-            string output = Type("bar 关于\nback");
+            string output = Type("bar 关于\nbar 选择日期\nback");
+            Assert.DoesNotContain("ShowDate", output);
             Assert.Contains("+-- 八卦农历\n| Version 1.0\n| 实现公历和农历的转换", output);
             Assert.Contains("| 作者：dallania QQ：10000001\n+--", output);
             Assert.DoesNotContain("+--", LastScreen(output));

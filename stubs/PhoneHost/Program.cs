@@ -64,6 +64,11 @@ namespace PhoneHost
             var page = (Page)app.RootFrame.Content;
             string[] parts = line.Split(new[] { ' ' }, 2);
             string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            if (PopUp.Opened != null && parts[0] != "back")
+            {
+                output.WriteLine("弹出框盖住了页面，先 back 关闭");
+                return true;
+            }
             switch (parts[0])
             {
                 case "date":
